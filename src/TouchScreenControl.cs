@@ -39,7 +39,7 @@ public class TouchScreenControl : MonoBehaviour
 
     void OnDisable()
     {
-        StopCoroutine(delayAnim());
+        StopAllCoroutines();
         animVS.gameObject.SetActive(false);
         this.PostEvent(EventID.OnClickTouchScreen);
     }

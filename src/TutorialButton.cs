@@ -274,6 +274,7 @@ public class TutorialButton : MonoBehaviour
     #region Fight
     void Tutorial_Fight()
     {
+        goInfo.SetActive(true);
         textInfo.text = $"{"Tap button to Fight"}";
 
         btns[5].SetAsLastSibling();

@@ -128,7 +128,7 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopCoroutine(IEnumerator routine) => Engine.routines.RemoveAll(c => c.routine == routine);
+        public void StopAllCoroutines() => Engine.routines.RemoveAll(c => c.owner == this);
     }
 
     public class Transform : Component
