@@ -74,7 +74,7 @@ public class TutorialButton : MonoBehaviour
     public void Tutorial_ChangeHero()
     {
         goInfo.SetActive(true);
-        textInfo.text = $"{"Tap button to Upgrade Hero"}";
+        textInfo.text = "Tap button to Upgrade Hero";
 
         // Record the index before SetAsLastSibling, or the button cannot be put back in place.
         lateSib = btns[0].GetSiblingIndex();
@@ -124,7 +124,7 @@ public class TutorialButton : MonoBehaviour
         rectChangeSlotHero.SetAsLastSibling();
         
         goInfo.SetActive(true);
-        textInfo.text = $"{"Tap button to Upgrade Level !!!"}";
+        textInfo.text = "Tap button to Upgrade Level !!!";
 
         lateSib = btns[1].GetSiblingIndex();
         btns[1].SetAsLastSibling();
@@ -162,7 +162,7 @@ public class TutorialButton : MonoBehaviour
     public void Tutorial_ToUpgrade()
     {
         goInfo.SetActive(true);
-        textInfo.text = $"{"Tap button to Back"}";
+        textInfo.text = "Tap button to Back";
 
         lateSib = btns[2].GetSiblingIndex();
         btns[2].SetAsLastSibling();
@@ -207,7 +207,7 @@ public class TutorialButton : MonoBehaviour
 
 
         goInfo.SetActive(true);
-        textInfo.text = $"{"Tap button to Upgrade Level Hero !!!"}";
+        textInfo.text = "Tap button to Upgrade Level Hero !!!";
 
         lateSib = btns[3].GetSiblingIndex();
         btns[3].SetAsLastSibling();
@@ -275,7 +275,7 @@ public class TutorialButton : MonoBehaviour
     void Tutorial_Fight()
     {
         goInfo.SetActive(true);
-        textInfo.text = $"{"Tap button to Fight"}";
+        textInfo.text = "Tap button to Fight";
 
         btns[5].SetAsLastSibling();
 
