@@ -48,7 +48,7 @@ public class TutorialButton : MonoBehaviour
     {
         for (int i = 0; i < panelTutorial.Length; i++)
         {
-            Destroy(panelTutorial[i].gameObject);
+            Destroy(panelTutorial[i]);
         }
 
         Destroy(gameObject);

@@ -87,19 +87,19 @@ public class TutorialIntro : MonoBehaviour
     {
         Buttons.SetActive(false);
 
-        HUD.gameObject.SetActive(false);
+        HUD.SetActive(false);
     }
 
     public void ShowHUD()
     {
-        HUD.gameObject.SetActive(true);
+        HUD.SetActive(true);
     }
 
     public void ShowButtons()
     {
         Buttons.SetActive(true);
 
-        HUD.gameObject.SetActive(false);
+        HUD.SetActive(false);
     }
 
     public void ShowButtons_Kame()
